@@ -183,6 +183,7 @@ public class AdsHandler : MonoBehaviour
 
 	private void didCloseInterstitial(CBLocation location)
 	{
+		this.isCBInterstialLoaded = false;
 		this.onAdsDisplayDone(AdsTypes.CBINTERSTITIAL);
 		this.CBCache();
 	}
@@ -204,6 +205,7 @@ public class AdsHandler : MonoBehaviour
 
 	private void didCloseRewardedVideo(CBLocation location)
 	{
+		this.isCBVideoLoaded = false;
 		this.onAdsDisplayDone(AdsTypes.CBVIDEO);
 		this.CBCache();
 	}
@@ -265,11 +267,15 @@ public class AdsHandler : MonoBehaviour
 
 	private void AdColonyCache(bool isCache, string zone)
 	{
-		// Substring match: any zone string that contains the configured zone id counts as a cache
+		// Substring match: any zone string that contains the configured zone id counts as a change
 		// for it.
 		if (isCache && zone.Contains(this.Zone_ID_Colony))
 		{
 			this.onAdsCacheDone(AdsTypes.ADCOLONY);
+		}
+		else if (zone.Contains(this.Zone_ID_Colony))
+		{
+			this.onAdsDisplayDone(AdsTypes.ADCOLONY);
 		}
 	}
 

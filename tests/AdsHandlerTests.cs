@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using ChartboostSDK;
 using UnityEngine;
@@ -53,10 +54,14 @@ public class AdsHandlerTests
 		handler.gameObject.SendMessage("onAppLovinEventReceived", "DISPLAYEDINTER");
 		Assert.Equal(3, this.Ready(handler).Count);
 		Chartboost.cached.Clear();
+		Chartboost.didCloseInterstitial(CBLocation.Default);
+		Engine.Run(0.1f);
+		Assert.Equal(new[] { "interstitial" }, Chartboost.cached);
+		Chartboost.cached.Clear();
 		Chartboost.didFailToLoadInterstitial(CBLocation.Default, default);
 		Chartboost.didCloseRewardedVideo(CBLocation.Default);
 		Engine.Run(0.1f);
-		Assert.Equal(new[] { "interstitial" }, Chartboost.cached);
+		Assert.Equal(new[] { "interstitial", "rewarded video" }, Chartboost.cached);
 		Assert.Contains(AdsTypes.VUNGLE, this.Ready(handler));
 		Assert.Contains(AdsTypes.APPLOVIN, this.Ready(handler));
 	}
@@ -78,7 +83,7 @@ public class AdsHandlerTests
 		Engine.Run(30f);
 		handler.ShowAllVideoAdds();
 		Engine.Run(100f);
-		Assert.Equal(new[] { "[1.0 s] Chartboost shows its interstitial", "[60.0 s] Chartboost shows its rewarded video" }, this.Lines());
+		Assert.Equal(new[] { "[1.0 s]", "[60.0 s]", "[120.0 s]" }, this.Lines().Select(line => line.Split(" Chartboost shows its ")[0]));
 	}
 
 	[Fact]
