@@ -51,34 +51,34 @@ public class AdsHandler : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Chartboost.didFailToLoadInterstitial += new Action<CBLocation, CBImpressionError>(didFailToLoadInterstitial);
-		Chartboost.didCloseInterstitial += new Action<CBLocation>(didCloseInterstitial);
-		Chartboost.didCacheInterstitial += new Action<CBLocation>(didCacheInterstitial);
-		Chartboost.didFailToLoadRewardedVideo += new Action<CBLocation, CBImpressionError>(didFailToLoadRewardedVideo);
-		Chartboost.didCloseRewardedVideo += new Action<CBLocation>(didCloseRewardedVideo);
-		Chartboost.didCacheRewardedVideo += new Action<CBLocation>(didCacheRewardedVideo);
+		Chartboost.didFailToLoadInterstitial += this.didFailToLoadInterstitial;
+		Chartboost.didCloseInterstitial += this.didCloseInterstitial;
+		Chartboost.didCacheInterstitial += this.didCacheInterstitial;
+		Chartboost.didFailToLoadRewardedVideo += this.didFailToLoadRewardedVideo;
+		Chartboost.didCloseRewardedVideo += this.didCloseRewardedVideo;
+		Chartboost.didCacheRewardedVideo += this.didCacheRewardedVideo;
 		// The internal delegates are combined here and removed in OnDisable; invoking them while
 		// null would throw, so the network callbacks must only fire while enabled.
-		this.onAdsCacheDone = (Action<AdsTypes>)Delegate.Combine(this.onAdsCacheDone, new Action<AdsTypes>(this.AdsCacheDone));
-		this.onAdsDisplayDone = (Action<AdsTypes>)Delegate.Combine(this.onAdsDisplayDone, new Action<AdsTypes>(this.AdsDisplayDone));
-		Vungle.onCachedAdAvailableEvent += new Action(this.onCachedAdAvailableEvent);
-		Vungle.onAdEndedEvent += new Action(this.onAdEndedEvent);
+		this.onAdsCacheDone += this.AdsCacheDone;
+		this.onAdsDisplayDone += this.AdsDisplayDone;
+		Vungle.onCachedAdAvailableEvent += this.onCachedAdAvailableEvent;
+		Vungle.onAdEndedEvent += this.onAdEndedEvent;
 	}
 
 	private void OnDisable()
 	{
 		// Removal works with fresh delegate instances because delegate equality compares target
 		// and method, not instance identity.
-		Chartboost.didFailToLoadInterstitial -= new Action<CBLocation, CBImpressionError>(didFailToLoadInterstitial);
-		Chartboost.didCloseInterstitial -= new Action<CBLocation>(didCloseInterstitial);
-		Chartboost.didCacheInterstitial -= new Action<CBLocation>(didCacheInterstitial);
-		Chartboost.didFailToLoadRewardedVideo -= new Action<CBLocation, CBImpressionError>(didFailToLoadRewardedVideo);
-		Chartboost.didCloseRewardedVideo -= new Action<CBLocation>(didCloseRewardedVideo);
-		Chartboost.didCacheRewardedVideo -= new Action<CBLocation>(didCacheRewardedVideo);
-		this.onAdsCacheDone = (Action<AdsTypes>)Delegate.Remove(this.onAdsCacheDone, new Action<AdsTypes>(this.AdsCacheDone));
-		this.onAdsDisplayDone = (Action<AdsTypes>)Delegate.Remove(this.onAdsDisplayDone, new Action<AdsTypes>(this.AdsDisplayDone));
-		Vungle.onCachedAdAvailableEvent -= new Action(this.onCachedAdAvailableEvent);
-		Vungle.onAdEndedEvent -= new Action(this.onAdEndedEvent);
+		Chartboost.didFailToLoadInterstitial -= this.didFailToLoadInterstitial;
+		Chartboost.didCloseInterstitial -= this.didCloseInterstitial;
+		Chartboost.didCacheInterstitial -= this.didCacheInterstitial;
+		Chartboost.didFailToLoadRewardedVideo -= this.didFailToLoadRewardedVideo;
+		Chartboost.didCloseRewardedVideo -= this.didCloseRewardedVideo;
+		Chartboost.didCacheRewardedVideo -= this.didCacheRewardedVideo;
+		this.onAdsCacheDone -= this.AdsCacheDone;
+		this.onAdsDisplayDone -= this.AdsDisplayDone;
+		Vungle.onCachedAdAvailableEvent -= this.onCachedAdAvailableEvent;
+		Vungle.onAdEndedEvent -= this.onAdEndedEvent;
 	}
 
 	private void Start()
@@ -245,8 +245,8 @@ public class AdsHandler : MonoBehaviour
 
 	private void Initialize()
 	{
-		AdColony.OnVideoFinished = new AdColony.VideoFinishedDelegate(this.OnVideoFinished);
-		AdColony.OnAdAvailabilityChange = new AdColony.AdAvailabilityChangeDelegate(this.AdColonyCache);
+		AdColony.OnVideoFinished = this.OnVideoFinished;
+		AdColony.OnAdAvailabilityChange = this.AdColonyCache;
 		AdColony.Configure(this.App_Version_Colony, this.App_ID_Colony, new string[]
 		{
 			this.Zone_ID_Colony
