@@ -88,8 +88,7 @@ public class AdsHandler : MonoBehaviour
 		this.Initialize();
 		this.VungleCache();
 		this.ShowAllVideoAdds();
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen awake.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	/// <summary>
